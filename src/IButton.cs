@@ -1,0 +1,8 @@
+public interface IButton
+{
+    void Press();
+
+    void SetToActive();
+
+    void SetToNotActive();
+}

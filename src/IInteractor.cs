@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface IInteractor
+{
+    void IsNearest();
+
+    void IsNotNearest();
+
+    Infection Interact(Infection infection);
+}

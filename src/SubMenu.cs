@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SubMenu : BaseMenu
+{
+    protected override void Start()
+    {
+        base.Start();
+        DisableMenu();
+    }
+}
