@@ -48,6 +48,7 @@ public class ExitMenu : SubMenu
 
     public void MainMenu()
     {
+        Time.timeScale = 1.0f;
         SceneManager.LoadScene("MainMenu");
     }
 }

@@ -117,10 +117,12 @@ public class Lobby : MonoBehaviour
 
     private void ActivatePlayer(string controllerPrefix)
     {
+        // the boss toggle is kept per controller (K_ and J1_ share the first), not per slot
+        int toggleIndex = controllerPrefix == "K_" ? 0 : controllerPrefix[1] - '1';
         for (int i = 0; i < players.Length; i++)
         {
 
-            if (bossToggle[i] == true)
+            if (bossToggle[toggleIndex] == true)
             {
                 indexBossPad = 4;
             }

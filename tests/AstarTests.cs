@@ -1,5 +1,5 @@
-// Astar over a Grid of GridBlocks made through ObjectFactory, with cells blocked by a wall on the
-// Impassable layer through a frame of the engine stand-in's physics.
+// Astar over a Grid of the Office's GridBlock prefab made through ObjectFactory, with cells blocked by
+// a wall on the Impassable layer through a frame of the engine stand-in's physics.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,10 +14,7 @@ public class AstarTests
     Host.DeclareLayer("Impassable");
     Host.RegisterScene("Grid", () =>
     {
-      var cell = Host.Prefab("GridBlock");
-      cell.AddComponent<SpriteRenderer>();
-      cell.AddComponent<Collider2D>();
-      new GameObject("ObjectFactory").AddComponent<ObjectFactory>().gridBlockPrefab = cell.AddComponent<GridBlock>();
+      new GameObject("ObjectFactory").AddComponent<ObjectFactory>().gridBlockPrefab = Game.GridBlockPrefab();
       var wall = new GameObject("Wall") { layer = LayerMask.NameToLayer("Impassable") };
       wall.AddComponent<Collider2D>().size = new Vector2(1, wallHeight);
       wall.transform.position = new Vector3(2, (wallHeight - 1) / 2, 0);

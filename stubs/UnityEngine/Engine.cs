@@ -272,17 +272,17 @@ namespace UnityEngine
     // exit once they part; sorted along x so that only near boxes are compared.
     static void Physics()
     {
-      var colliders = Colliders().OrderBy(c => c.Min.x).ToArray();
+      var boxes = Colliders().Select(c => (collider: c, min: c.Min, max: c.Max)).OrderBy(box => box.min.x).ToArray();
       var now = new HashSet<(Collider2D, Collider2D)>();
-      for (int i = 0; i < colliders.Length; i++)
+      for (int i = 0; i < boxes.Length; i++)
       {
-        var a = colliders[i];
-        for (int j = i + 1; j < colliders.Length && colliders[j].Min.x < a.Max.x; j++)
+        var a = boxes[i];
+        for (int j = i + 1; j < boxes.Length && boxes[j].min.x < a.max.x; j++)
         {
-          var b = colliders[j];
-          if (b.Min.y < a.Max.y && a.Min.y < b.Max.y)
+          var b = boxes[j];
+          if (b.min.y < a.max.y && a.min.y < b.max.y)
           {
-            now.Add(a.id < b.id ? (a, b) : (b, a));
+            now.Add(a.collider.id < b.collider.id ? (a.collider, b.collider) : (b.collider, a.collider));
           }
         }
       }

@@ -86,12 +86,10 @@ namespace UnityEngine
   {
     public AudioClip clip;
     public float volume = 1;
-    bool playing;
     AudioClip lastOneShot;
 
     public void Play()
     {
-      playing = true;
     }
 
     public void PlayOneShot(AudioClip clip)
@@ -101,7 +99,7 @@ namespace UnityEngine
 
     internal override string Show()
     {
-      return $"audio {clip?.name}{(playing ? " playing" : "")} {volume:0.##}" + (lastOneShot == null ? "" : " once " + lastOneShot.name);
+      return $"audio{(clip == null ? "" : " " + clip.name)} {volume:0.##}" + (lastOneShot == null ? "" : " once " + lastOneShot.name);
     }
   }
 
