@@ -206,6 +206,7 @@ public static class Game
   {
     var music = Make("Music", 0, 0, typeof(AudioSource), typeof(MusicController));
     music.GetComponent<AudioSource>().clip = clip;
+    music.GetComponent<AudioSource>().loop = true;
     Set(music.GetComponent<MusicController>(), "maxVolume", 0.5f);
     Set(music.GetComponent<MusicController>(), "crossFadeTime", 1f);
   }

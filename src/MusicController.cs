@@ -23,7 +23,9 @@ public class MusicController : MonoBehaviour
     }
     else if (instance != this)
     {
-      if (instance.GetComponent<AudioSource>().clip != GetComponent<AudioSource>().clip)
+      // during a crossfade the last source holds the incoming track
+      AudioSource[] playing = instance.GetComponents<AudioSource>();
+      if (playing[playing.Length - 1].clip != GetComponent<AudioSource>().clip)
       {
         instance.Crossfade(GetComponent<AudioSource>().clip, crossFadeTime);
       }
@@ -79,6 +81,7 @@ public class MusicController : MonoBehaviour
 
     AudioSource newAudio = gameObject.AddComponent<AudioSource>();
     newAudio.clip = newAudioClip;
+    newAudio.loop = audioSource.loop;
     newAudio.Play();
     while (timeElapsed < fadeTime)
     {

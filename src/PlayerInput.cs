@@ -22,10 +22,14 @@ public class PlayerInput : MonoBehaviour
         animator = GetComponentInChildren<Animator>();
     }
 
+    void Update()
+    {   // a button press lasts one frame, which may run no physics step or several
+        HandleInteractionInput();
+    }
+
     void FixedUpdate()
     {
         HandleMovementInput();
-        HandleInteractionInput();
     }
 
     private void HandleInteractionInput()

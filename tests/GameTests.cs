@@ -194,7 +194,10 @@ public class GameTests
     ToOffice();
     Play("press K_Action1");
     Assert.Contains("sprite Printer RGBA(1, 1, 1, 1)", Show("Printer"));
-    MarkPrinter();
+    // At 100 frames a second every other frame runs no physics step; a press then still counts.
+    Play("axis K_Horizontal 1", "wait 0.6", "axis K_Horizontal 0");
+    Host.frameTime = 0.01f;
+    Play("press K_Action1");
     Assert.Contains("sprite Printer RGBA(1, 0, 0, 1)", Show("Printer"));
     Assert.Contains("cough=True", Show("PlayerSprite"));
     Assert.Matches("once Cough[12]", Show("Player(Clone)"));
@@ -312,5 +315,11 @@ public class GameTests
     Play("press K_Action1", "press K_Start", "wait 1.1");
     Assert.Same(music, Object.FindObjectOfType<MusicController>());
     Assert.Equal("Music (0, 0); audio OfficeTheme 0.5\n", Show("Music"));
+    Assert.True(music.GetComponent<AudioSource>().loop);
+
+    // Leaving the office while its crossfade runs brings the title music back.
+    Play("press K_Select", "press K_Action1", "wait 1.1", "press K_Start", "press K_Action1", "press K_Action1");
+    Play("press K_Start", "press K_Select", "press K_Action1", "wait 1.1");
+    Assert.Equal("Music (0, 0); audio MenuTheme 0.5\n", Show("Music"));
   }
 }

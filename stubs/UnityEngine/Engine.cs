@@ -28,6 +28,11 @@ namespace UnityEngine
     static readonly HashSet<string> nextPressed = new HashSet<string>();
     static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
     static Vector2? click;
+    static float physicsClock;
+
+    // Game seconds that one frame lasts; physics steps come every Time.fixedDeltaTime, so a frame
+    // runs none, one or several of them.
+    public static float frameTime = 0.02f;
 
     public static bool QuitRequested { get; internal set; }
     public static Action<string> SceneLoaded;
@@ -73,6 +78,8 @@ namespace UnityEngine
       axes.Clear();
       touching.Clear();
       click = null;
+      frameTime = 0.02f;
+      physicsClock = 0;
       Time.timeScale = 1;
       Time.time = 0;
       QuitRequested = false;
@@ -108,11 +115,15 @@ namespace UnityEngine
           Send(b, "Start");
         }
       }
-      if (Time.timeScale != 0)
+      physicsClock += Time.deltaTime;
+      Time.inFixedStep = true;
+      while (Time.timeScale != 0 && physicsClock >= Time.fixedDeltaTime)
       {
+        physicsClock -= Time.fixedDeltaTime;
         Broadcast("FixedUpdate");
         Physics();
       }
+      Time.inFixedStep = false;
       if (click is Vector2 point)
       {
         click = null;
@@ -327,12 +338,14 @@ namespace UnityEngine
   public static class Time
   {
     public static float timeScale = 1;
+    public static float fixedDeltaTime = 0.02f;
+    internal static bool inFixedStep;
 
     public static float time { get; internal set; }
 
     public static float deltaTime
     {
-      get { return 0.02f * timeScale; }
+      get { return (inFixedStep ? fixedDeltaTime : Host.frameTime) * timeScale; }
     }
   }
 

@@ -86,6 +86,7 @@ namespace UnityEngine
   {
     public AudioClip clip;
     public float volume = 1;
+    public bool loop;
     AudioClip lastOneShot;
 
     public void Play()
