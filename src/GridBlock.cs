@@ -8,7 +8,7 @@ using UnityEngine;
 public class GridBlock : MonoBehaviour, IHeapItem<GridBlock>
 {
   private SpriteRenderer spriteRenderer;
-  int headIndex;
+  int heapIndex;
 
   public int X { get; private set; }
   public int Y { get; private set; }
@@ -50,8 +50,8 @@ public class GridBlock : MonoBehaviour, IHeapItem<GridBlock>
 
   public int HeapIndex
   {
-    get { return headIndex;  }
-    set { headIndex = value; }
+    get { return heapIndex;  }
+    set { heapIndex = value; }
   }
 
   public int CompareTo(GridBlock blocktoCompare)
