@@ -55,11 +55,9 @@ public class Boss : MonoBehaviour
 
   private void ShuffleDestinations()
   {
-    var destinationsShuffled = new List<Vector2>();
     // A fresh random key per element produces a random permutation, and the spawn cell is shuffled
     // in too.
-    destinationsShuffled = destinations.OrderBy(v => Random.value).ToList();
-    destinations = destinationsShuffled;
+    destinations = destinations.OrderBy(v => Random.value).ToList();
   }
 
   internal void Initialize(int x, int y)
@@ -74,7 +72,7 @@ public class Boss : MonoBehaviour
     foreach(Interactor interactor in FindObjectsOfType<Interactor>())
     {
       // Coordinates are truncated to ints so they line up with grid cells.
-      destinations.Add(new Vector2((int)interactor.gameObject.transform.parent.transform.position.x, (int)interactor.gameObject.transform.parent.transform.position.y));
+      destinations.Add(new Vector2((int)interactor.transform.parent.position.x, (int)interactor.transform.parent.position.y));
     }
     SetDestination((int)destinations[currentDestination].x, (int)destinations[currentDestination].y);
   }

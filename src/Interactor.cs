@@ -14,7 +14,7 @@ public class Interactor : MonoBehaviour, IInteractor
   private void Start()
   {
     interactable = GetComponentInParent<IInteractable>();
-    ParentTransform = transform.parent.transform;
+    ParentTransform = transform.parent;
   }
 
   private void Update()

@@ -81,12 +81,5 @@ public class NearestInteractorController : MonoBehaviour
             nearestInteractor = null;
 
         }
-
-        string nameOfGameObject = string.Empty;
-
-        if (nearestInteractor)
-        {
-            nameOfGameObject = nearestInteractor.ParentTransform.name;
-        }
     }
 }
